@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.IO;
+using System.Collections.Generic;
 
 /// <summary>
 /// Owns game speed and the battle loop flag; the loop runs only while IsGameGoOn is true.
@@ -216,7 +217,7 @@ public class GameContraller
     void UpdateCheckGameOver()
     {
         var diePos = BattleUI.Instance.GetDiePos();
-        UnitManager.Instance.EnemyList.ForEach(delegate (UnitBase t)
+        foreach (UnitBase t in UnitManager.Instance.EnemyList)
         {
             var pos = t.GetPos();
             // An enemy past the die line in x and within 10 units below it in y ends the game.
@@ -225,25 +226,25 @@ public class GameContraller
                 GameOver();
                 return;
             }
-        });
+        }
     }
     void UpdateEnemy()
     {
-        var list = UnitManager.Instance.EnemyList;
+        var list = new List<UnitBase>(UnitManager.Instance.EnemyList);
         list.ForEach(delegate(UnitBase enemy) {
                    enemy.Execute();
         });
     }
     void UpdateTower()
     {
-        var list = TowerManager.Instance.TowerList;
+        var list = new List<TowerBase>(TowerManager.Instance.TowerList);
         list.ForEach(delegate (TowerBase tower){
             tower.Execute();
         });
     }
     void UpdateBullet()
     {
-        var list = BulletManager.Instance.BulletList;
+        var list = new List<BulletBase>(BulletManager.Instance.BulletList);
         list.ForEach(delegate (BulletBase bullet) {
             bullet.Execute();
         });

@@ -325,6 +325,8 @@ public class MainUI : UILogicBase
         gridTemplate.SetActive(false);
 
         CloseSwitchGrid();
+        // The battle loop waits for GameStart's two-second timer, after the delayed load.
+        GameContraller.Instance.GameLoopOver();
     }
 
     public Vector3 GetTowerGridPos(int gridId)
@@ -533,7 +535,7 @@ public class MainUI : UILogicBase
 
     /// <summary>
     /// Also resumes the game, which undoes the pause from TowerLibItemOnClick. This also runs at
-    /// the end of InitTowerGrids.
+    /// the end of InitTowerGrids, which stops the loop again.
     /// </summary>
     void CloseSwitchGrid(GameObject go = null)
     {

@@ -549,7 +549,7 @@ public class UnitBase :InstantiateObjBase,IHpBarMaster
         }
 
         //遍历buff集合
-        buffList.ForEach((b) => {
+        new List<BuffBase>(buffList).ForEach((b) => {
             b.Execute();
         });
 
