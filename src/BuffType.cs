@@ -1,0 +1,9 @@
+public enum BuffType
+{
+    Drop,
+    Fire,
+    Ice,
+    Repel,
+    RebelResist,
+    Squash,
+}

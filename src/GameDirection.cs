@@ -1,0 +1,5 @@
+public enum GameDirection
+{
+    left,
+    right,
+}

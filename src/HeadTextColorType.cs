@@ -1,0 +1,9 @@
+public enum HeadTextColorType
+{
+    AddHp,
+    AdMp,
+    DecHp,
+    DecHpCrit,
+    SkillDecHp,
+    Miss,
+}

@@ -1,0 +1,19 @@
+/// <summary>
+/// Lazily created single instance of T, made on first use of Instance.
+/// </summary>
+public class Singleton<T> where T : class, new()
+{
+    private static T _instance;
+
+    public static T Instance
+    {
+        get
+        {
+            if (_instance == null)
+            {
+                _instance = new T();
+            }
+            return _instance;
+        }
+    }
+}

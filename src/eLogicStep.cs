@@ -1,0 +1,4 @@
+public enum eLogicStep
+{
+    Logic_Main,
+}
