@@ -63,8 +63,8 @@ public class HpBar
 
 	private void CreateHpBar()
 	{
-		// The pool is keyed by the instance name, which carries Unity's "(Clone)" suffix.
-		var go = PoolManager.Instance.Get(modelName + "(Clone)");
+		// PoolManager.Get adds Unity's "(Clone)" suffix to match the recycled instance names.
+		var go = PoolManager.Instance.Get(modelName);
 		if (go != null)
 			InitHpBar(go);
 		else

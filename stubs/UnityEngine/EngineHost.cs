@@ -55,7 +55,9 @@ namespace UnityEngine
             GuiButtons.Clear();
             foreach (var c in snap) if (Runs(c) && c.started) Send(c, "OnGUI");
             pressed.Clear();
-            foreach (var d in destroys.ToArray()) if (d.at <= Time.time) { destroys.Remove(d); Kill(d.o); }
+            var due = destroys.Where(d => d.at <= Time.time).ToArray();
+            destroys.RemoveAll(d => d.at <= Time.time);
+            foreach (var d in due) Kill(d.o);
             Input.prev = Input.down;
         }
 
@@ -111,7 +113,12 @@ namespace UnityEngine
         }
         internal static void SetLive(GameObject g, bool live)
         {
-            void Mark(GameObject x) { x.live = live; if (live) all.AddRange(x.comps); foreach (var k in x.transform.kids) Mark(k.go); }
+            void Mark(GameObject x)
+            {
+                x.live = live;
+                if (live) all.AddRange(x.comps); else all.RemoveAll(c => c.go == x);
+                foreach (var k in x.transform.kids) Mark(k.go);
+            }
             Mark(g);
             if (g.transform.p == null) { if (live) roots.Add(g); else roots.Remove(g); }
             if (live && g.activeInHierarchy) Activate(g, true);
