@@ -33,6 +33,12 @@ public class UILogicBase
         {
             Object.Destroy(panel);
         }
+        // A closed panel drives nothing more in the frame before it is destroyed (BattleUI runs
+        // the battle loop).
+        if (mono != null)
+        {
+            mono.UpdateAction = null;
+        }
         mono = null;
         transform = null;
         gameObject = null;

@@ -1,4 +1,5 @@
 using System.Diagnostics;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
@@ -44,6 +45,39 @@ static class Play
     {
         return output.Substring(output.LastIndexOf("> " + command));
     }
+
+    /// <summary>
+    /// A data folder holding a save in PlayerData's format: guide step, wave, gold, gem index, gems, the towers
+    /// (id, cell, level each), then the 24 talents as key and value.
+    /// </summary>
+    public static string Saved(int wave, int gold, int[] towers = null, int gems = 0, int gemIndex = 0, int guide = 3, int[] talents = null)
+    {
+        string dir = NewData();
+        using var w = new BinaryWriter(File.Create(Path.Combine(dir, "PlayerData")));
+        towers ??= new int[0];
+        foreach (int v in new[] { guide, wave, gold, gemIndex, gems, towers.Length / 3 }.Concat(towers)) w.Write(v);
+        for (int k = 1; k <= 24; k++) { w.Write(k); w.Write(talents != null && k <= talents.Length ? talents[k - 1] : 0); }
+        return dir;
+    }
+
+    /// <summary>The save file of a data folder as ints.</summary>
+    public static int[] ReadSave(string dir)
+    {
+        byte[] b = File.ReadAllBytes(Path.Combine(dir, "PlayerData"));
+        return Enumerable.Range(0, b.Length / 4).Select(i => BitConverter.ToInt32(b, i * 4)).ToArray();
+    }
+
+    /// <summary>The commands N times over.</summary>
+    public static string[] Repeat(int n, params string[] commands) => Enumerable.Repeat(string.Join("\n", commands), n).ToArray();
+
+    /// <summary>What each run of the command printed, in order.</summary>
+    public static string[] All(string output, string command) =>
+        output.Split("> " + command + "\n").Skip(1).Select(s => s.Split("\n> ")[0].TrimEnd()).ToArray();
+
+    /// <summary>The x, y of each object named NAME in a show listing, in order.</summary>
+    public static List<(float x, float y)> Pos(string output, string name) =>
+        Regex.Matches(output, Regex.Escape(name) + @" \((-?[\d.]+),(-?[\d.]+),").Select(m =>
+            (float.Parse(m.Groups[1].Value, CultureInfo.InvariantCulture), float.Parse(m.Groups[2].Value, CultureInfo.InvariantCulture))).ToList();
 
     /// <summary>The text of the label NAME in a show listing.</summary>
     public static string Label(string output, string name)
