@@ -65,8 +65,6 @@ public class GameContraller
     public void GameStart()
     {
         AudioTools.PlayMusic("mainBGM_soundpkg",0.5f, true);
-        // A panel closed after the last game may have turned the loop back on.
-        GameLoopOver();
         Time.timeScale = normalTime;
         markTimeScale = normalTime;
         PlayerData.Instance.ResetMarkData();
