@@ -158,7 +158,6 @@ public class ComponentTests : SceneTest
             EngineHost.PressButton("+100gold");
             EngineHost.Step();
             Assert.Equal(107, PlayerData.Instance.GetgoldNum());
-            Assert.Contains("TTTT", EngineHost.GuiButtons);
             EngineHost.PressButton("TTTT");
             EngineHost.Run(0.04f);
             Assert.True(Ui.Shown("UIRoot/LevelStartUI/Eff1"));

@@ -46,9 +46,6 @@ static class Program
                         mouse = new Vector3(xy[0], xy[1], 0);
                         EngineHost.SetMouse(mouse.x, mouse.y, true); break;
                     case "release": EngineHost.SetMouse(mouse.x, mouse.y, false); break;
-                    case "gui":
-                        if (arg.Length == 0) { Console.WriteLine("gui: " + string.Join(" | ", EngineHost.GuiButtons)); break; }
-                        EngineHost.PressButton(arg); EngineHost.Step(); break;
                     case "show":
                         if (arg.Length == 0) foreach (var r in EngineHost.Roots) { if (r.activeSelf) Show(r.transform, 0); }
                         else { var s = Find(arg); if (s != null) Show(s.transform, 0); }

@@ -121,7 +121,7 @@ namespace UnityEngine
     public static class GUILayout
     {
         // True when the host pressed a button with this text for this frame (EngineHost.PressButton).
-        public static bool Button(string text, params GUILayoutOption[] options) { EngineHost.GuiButtons.Add(text); return EngineHost.pressed.Contains(text); }
+        public static bool Button(string text, params GUILayoutOption[] options) => EngineHost.pressed.Contains(text);
         public static GUILayoutOption MinWidth(float w) => new GUILayoutOption();
         public static GUILayoutOption MinHeight(float h) => new GUILayoutOption();
     }

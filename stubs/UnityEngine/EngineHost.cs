@@ -22,8 +22,6 @@ namespace UnityEngine
         public static string ResourcesPath { get => res; set { res = value; Resources.Clear(); } }
         public static event Action<string> Log;
         public static IEnumerable<GameObject> Roots => roots.Where(g => !g.dead).ToArray();
-        // The GUILayout.Button texts drawn during the last frame's OnGUI.
-        public static List<string> GuiButtons { get; } = new List<string>();
 
         public static void SetDataPath(string dir)
         {
@@ -52,7 +50,6 @@ namespace UnityEngine
             routines.RemoveAll(r => r.done);
             foreach (var c in snap) if (Runs(c) && c.started) Send(c, "LateUpdate");
             (pressed, pressNext) = (pressNext, pressed); pressNext.Clear();
-            GuiButtons.Clear();
             foreach (var c in snap) if (Runs(c) && c.started) Send(c, "OnGUI");
             pressed.Clear();
             var due = destroys.Where(d => d.at <= Time.time).ToArray();

@@ -4,14 +4,12 @@
 //   name.view -> GameObject tree (a template outside the scene), .png/.jpg -> Texture2D, .wav/.mp3/.ogg -> AudioClip,
 //   anything else (.json, .txt) -> TextAsset. Loaded assets are cached: the same name gives the same object.
 // View format (UTF-8), one object a line, `#` starts a comment line:
-//   PATH [pos=x,y,z] [scale=x,y,z] [rot=x,y,z] [| Component field=value; field=value] [| Component ...]
+//   PATH [pos=x,y,z] [scale=x,y,z] [| Component field=value; field=value] [| Component ...]
 // PATH is relative to the root, which is the file itself (named after it); `.` is the root. Missing parents are
 // created active. A leading `!` makes that object inactive. A line naming an existing PATH adds to that object.
 // Components are found by simple class name in every loaded assembly; each `| X` adds one (Transform is reused).
 // Fields or properties are set by name; values: string (trimmed, `\n` is a new line; may not contain `|` or `;`),
-// int, float, bool, enum by name, Vector3/Vector2 `x,y,z`, Quaternion as euler `x,y,z`, Color `r,g,b[,a]` (0..1),
-// AnimationCurve `t,v t,v ...`, arrays `a,b,c`, GameObject/Transform/Component `@PATH` (an object of this view),
-// other assets (Texture, TextAsset, AudioClip...) by resource name.
+// int, float, bool, enum by name, Vector3/Vector2 `x,y,z`, Color `r,g,b[,a]` (0..1).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -82,7 +80,6 @@ namespace UnityEngine
         static GameObject View(string file, string name)
         {
             var root = new GameObject(false, name);
-            var refs = new List<(Component c, MemberInfo m, Type t, string path)>();
             int n = 0;
             foreach (var raw in File.ReadAllLines(file))
             {
@@ -110,7 +107,6 @@ namespace UnityEngine
                         var v = (Vector3)Value(kv[1], typeof(Vector3));
                         if (kv[0] == "pos") go.transform.localPosition = v;
                         else if (kv[0] == "scale") go.transform.localScale = v;
-                        else if (kv[0] == "rot") go.transform.localRotation = Quaternion.Euler(v);
                         else throw new FormatException("unknown " + kv[0]);
                     }
                     foreach (var part in parts.Skip(1))
@@ -127,18 +123,11 @@ namespace UnityEngine
                             var fn = kv[0].Trim(); var val = kv.Length > 1 ? kv[1].Trim() : "";
                             var m = Member(type, fn) ?? throw new FormatException("no member " + tn + "." + fn);
                             var mt = m is FieldInfo fi ? fi.FieldType : ((PropertyInfo)m).PropertyType;
-                            if (val.StartsWith("@")) refs.Add((c, m, mt, val.Substring(1)));
-                            else Set(c, m, Value(val, mt));
+                            Set(c, m, Value(val, mt));
                         }
                     }
                 }
                 catch (Exception e) { Debug.LogError(name + ".view line " + n + ": " + e.Message); }
-            }
-            foreach (var (c, m, t, path) in refs)
-            {
-                var target = path == "." ? root.transform : root.transform.Find(path);
-                if (target == null) { Debug.LogError(name + ".view: no object " + path); continue; }
-                Set(c, m, t == typeof(GameObject) ? target.go : t == typeof(Transform) ? target : target.go.GetComponent(t));
             }
             return root;
         }
@@ -168,17 +157,7 @@ namespace UnityEngine
             float G(int i) => i < p.Length ? F(p[i]) : 0;
             if (t == typeof(Vector3)) return new Vector3(G(0), G(1), G(2));
             if (t == typeof(Vector2)) return new Vector2(G(0), G(1));
-            if (t == typeof(Quaternion)) return Quaternion.Euler(G(0), G(1), G(2));
             if (t == typeof(Color)) return new Color(G(0), G(1), G(2), p.Length > 3 ? G(3) : 1);
-            if (t == typeof(AnimationCurve))
-                return new AnimationCurve(v.Split(' ', StringSplitOptions.RemoveEmptyEntries).Select(k => k.Split(',')).Select(k => new Keyframe(F(k[0]), F(k[1]))).ToArray());
-            if (t.IsArray)
-            {
-                var a = Array.CreateInstance(t.GetElementType(), v.Length == 0 ? 0 : p.Length);
-                for (int i = 0; i < a.Length; i++) a.SetValue(Value(p[i].Trim(), t.GetElementType()), i);
-                return a;
-            }
-            if (typeof(Object).IsAssignableFrom(t)) return Load(v, t) ?? throw new FormatException("no resource " + v);
             throw new FormatException("can't set a " + t.Name);
         }
     }
