@@ -38,8 +38,6 @@ public class UIEventListener : MonoBehaviour
 
 public class UIGrid : MonoBehaviour
 {
-    public enum Arrangement { Horizontal, Vertical }
-    public Arrangement arrangement;
     public float cellWidth = 200f, cellHeight = 200f;
     public int maxPerLine;
     public bool repositionNow;
@@ -61,8 +59,7 @@ public class UIGrid : MonoBehaviour
         {
             if (t.parent != transform) continue;
             float z = t.localPosition.z;
-            t.localPosition = arrangement == Arrangement.Horizontal
-                ? new Vector3(cellWidth * x, -cellHeight * y, z) : new Vector3(cellWidth * y, -cellHeight * x, z);
+            t.localPosition = new Vector3(cellWidth * x, -cellHeight * y, z);
             if (++x >= maxPerLine && maxPerLine > 0) { x = 0; ++y; }
         }
     }

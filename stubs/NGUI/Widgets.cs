@@ -16,17 +16,14 @@ public class UIPanel : UIRect
 
 public class UIWidget : UIRect
 {
-    public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
     public Color color = Color.white;
     public int width = 100, height = 100, depth;
-    public Pivot pivot = Pivot.Center;
     public override float alpha { get { return color.a; } set { color = new Color(color.r, color.g, color.b, value); } }
 }
 
 public class UILabel : UIWidget
 {
     public enum Effect { None, Shadow, Outline, Outline8 }
-    public enum Overflow { ShrinkContent, ClampContent, ResizeFreely, ResizeHeight }
     string mText = "";
     public string text { get { return mText; } set { mText = value ?? ""; } }
     public int fontSize = 16;
@@ -35,7 +32,6 @@ public class UILabel : UIWidget
     public Effect effectStyle;
     public Color effectColor = Color.black;
     public Vector2 effectDistance = Vector2.one;
-    public Overflow overflowMethod;
     public bool applyGradient;
 }
 

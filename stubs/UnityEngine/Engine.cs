@@ -12,7 +12,6 @@ namespace UnityEngine
         internal static double t, real;
         public static float time => (float)t;
         public static float deltaTime { get; internal set; }
-        public static float unscaledTime => (float)real;
         public static float unscaledDeltaTime { get; internal set; }
         public static float realtimeSinceStartup => (float)real;
         public static int frameCount { get; internal set; }
@@ -23,9 +22,7 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => EngineHost.Emit(message?.ToString() ?? "Null");
-        public static void LogWarning(object message) => EngineHost.Emit("warning: " + message);
         public static void LogError(object message) => EngineHost.Emit("error: " + message);
-        public static void LogException(Exception e) => EngineHost.Report(e);
     }
 
     public static class Input
@@ -33,8 +30,6 @@ namespace UnityEngine
         internal static bool down, prev;
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetMouseButton(int button) => button == 0 && down;
-        public static bool GetMouseButtonDown(int button) => button == 0 && down && !prev;
-        public static bool GetMouseButtonUp(int button) => button == 0 && !down && prev;
     }
 
     public static class Screen
@@ -109,11 +104,8 @@ namespace UnityEngine
             File.WriteAllText(FileName, b.ToString());
         }
         public static bool HasKey(string key) => D.ContainsKey(key);
-        public static void DeleteKey(string key) { if (D.Remove(key)) Save(); }
-        public static void DeleteAll() { D.Clear(); Save(); }
         public static int GetInt(string key, int defaultValue = 0) => D.TryGetValue(key, out var v) && v is int i ? i : defaultValue;
         public static string GetString(string key, string defaultValue = "") => D.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-        public static void SetInt(string key, int value) => Set(key, value);
         public static void SetString(string key, string value) => Set(key, value ?? "");
     }
 

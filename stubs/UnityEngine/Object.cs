@@ -27,7 +27,6 @@ namespace UnityEngine
         public static T Instantiate<T>(T original) where T : Object => (T)EngineHost.Clone(original, null, true);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => (T)EngineHost.Clone(original, parent, false);
         public static void Destroy(Object obj, float t = 0) { if ((object)obj != null) EngineHost.destroys.Add((obj, Time.time + t)); }
-        public static void DestroyImmediate(Object obj) { if ((object)obj != null) EngineHost.Kill(obj); }
         public static void DontDestroyOnLoad(Object obj) { }
     }
 
@@ -124,7 +123,6 @@ namespace UnityEngine
                 if (awoken && go.live && go.activeInHierarchy) EngineHost.Send(this, value ? "OnEnable" : "OnDisable");
             }
         }
-        public bool isActiveAndEnabled => on && go.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -141,7 +139,6 @@ namespace UnityEngine
         public void StopCoroutine(string methodName) { foreach (var c in EngineHost.routines) if (c.owner == this && c.name == methodName) c.done = true; }
         public void StopCoroutine(IEnumerator routine) { foreach (var c in EngineHost.routines) if (c.it == routine) c.done = true; }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopAllCoroutines() { foreach (var c in EngineHost.routines) if (c.owner == this) c.done = true; }
     }
 
     public class YieldInstruction { }

@@ -21,7 +21,6 @@ namespace UnityEngine.Purchasing
         ProductCollection products { get; }
         void InitiatePurchase(string productId);
         void InitiatePurchase(Product product);
-        void ConfirmPendingPurchase(Product product);
     }
     public interface IStoreExtension { }
     public interface IExtensionProvider { T GetExtension<T>() where T : IStoreExtension; }
@@ -35,11 +34,10 @@ namespace UnityEngine.Purchasing
     public class StandardPurchasingModule : AbstractPurchasingModule { public static StandardPurchasingModule Instance() => new StandardPurchasingModule(); }
 
     public class ProductDefinition { public string id, storeSpecificId; public ProductType type; }
-    public class ProductMetadata { public string localizedPriceString = "", localizedTitle = "", localizedDescription = "", isoCurrencyCode = ""; public decimal localizedPrice; }
+    public class ProductMetadata { public string localizedPriceString = ""; }
     public class Product
     {
         public ProductDefinition definition; public ProductMetadata metadata = new ProductMetadata();
-        public bool availableToPurchase = true, hasReceipt; public string transactionID, receipt;
     }
     public class ProductCollection
     {
@@ -81,7 +79,6 @@ namespace UnityEngine.Purchasing
         public ProductCollection products { get; }
         public void InitiatePurchase(string productId) => InitiatePurchase(products.WithID(productId));
         public void InitiatePurchase(Product product) => listener.OnPurchaseFailed(product, product == null ? PurchaseFailureReason.ProductUnavailable : PurchaseFailureReason.PurchasingUnavailable);
-        public void ConfirmPendingPurchase(Product product) { }
         public T GetExtension<T>() where T : IStoreExtension => this is T t ? t : default;
         public void RestoreTransactions(Action<bool> callback) => callback?.Invoke(true);
         public void RegisterPurchaseDeferredListener(Action<Product> callback) { }

@@ -14,7 +14,6 @@ namespace UnityEngine
         public Vector3 localScale { get; set; } = Vector3.one;
         public Transform parent { get => p; set => SetParent(value, true); }
         public int childCount => kids.Count;
-        public Transform GetChild(int index) => kids[index];
         public IEnumerator GetEnumerator() => kids.ToArray().GetEnumerator();
         public bool IsChildOf(Transform t) { for (var x = this; x != null; x = x.p) if (x == t) return true; return false; }
         public Vector3 lossyScale => p == null ? localScale : Vector3.Scale(p.lossyScale, localScale);
