@@ -83,7 +83,7 @@ static class Program
             else if (c is UITexture x) b.Append(" texture=").Append(x.mainTexture != null ? x.mainTexture.name : "-");
             else if (c is UISlider sl) b.Append(" value=").Append(F(sl.value));
             else if (c is UIInput a) b.Append(" input=\"").Append(Esc(a.value)).Append('"');
-            else if (c is AudioSource au) b.Append(" audio=[").Append(au.played.Count > 20 ? "+" + (au.played.Count - 20) + "," : "").Append(string.Join(",", au.played.TakeLast(20))).Append(au.mute ? "] mute" : "]");
+            else if (c is AudioSource au) b.Append(" audio=[").Append(au.played.Count > 20 ? "+" + (au.played.Count - 20) + "," : "").Append(string.Join(",", au.played.TakeLast(20))).Append(au.mute ? "] mute" : "]").Append(au.isPlaying ? " playing" : "");
             else if (c is Animator an) b.Append(" anim=").Append(an.state);
             if (c is UIWidget w) { if (w.alpha < 1) b.Append(" alpha=").Append(F(w.alpha)); if (!w.enabled) b.Append(" off"); }
             if (c is UIButton bt && !bt.isEnabled) b.Append(" disabled");
