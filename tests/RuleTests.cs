@@ -67,6 +67,14 @@ public class RuleTests : SceneTest
         Time.timeScale = 1;
     }
 
+    /// <summary>Runs the test on tower ID and a kind-7 enemy on one cell of an opened battle, then clears it.</summary>
+    static void InBattle(int talent, int towerId, Action<TowerBase, UnitBase> test)
+    {
+        OpenBattle(talent);
+        try { test(TowerManager.Instance.CreateTower(Cell, towerId), UnitManager.Instance.CreateEnemy(Cell, 7)); }
+        finally { CloseBattle(); }
+    }
+
     static void CloseBattle()
     {
         TowerManager.Instance.ReleaseTowerList();
@@ -103,29 +111,22 @@ public class RuleTests : SceneTest
     [Fact]
     public void TowerHitsForItsAttackPlusLevelAndTalent()
     {
-        OpenBattle(2);
-        try
+        InBattle(2, 1, (tower, enemy) =>
         {
-            var tower = TowerManager.Instance.CreateTower(Cell, 1);
-            var enemy = UnitManager.Instance.CreateEnemy(Cell, 7);
             TowerConfig config = tower.config;
             Assert.Equal(config.Atk + 2, tower.Atk);
             Hit(tower, enemy, config.Atk + 2);
             Assert.True(tower.LevelUpOK());
             Assert.Equal(config.Atk + config.Exlevelatk + 2, tower.Atk);
             Hit(tower, enemy, config.Atk + config.Exlevelatk + 2);
-        }
-        finally { CloseBattle(); }
+        });
     }
 
     [Fact]
     public void IceSlowsOnceAndWearsOffAndRepelLeavesAResist()
     {
-        OpenBattle(0);
-        try
+        InBattle(0, 2, (ice, enemy) =>
         {
-            var ice = TowerManager.Instance.CreateTower(Cell, 2);
-            var enemy = UnitManager.Instance.CreateEnemy(Cell, 7);
             float speed = enemy.Speed;
             Hit(ice, enemy, ice.Atk);
             Assert.Equal(speed * 0.7f, enemy.Speed, 3);
@@ -147,18 +148,14 @@ public class RuleTests : SceneTest
             Assert.False(enemy.HasBuff(BuffType.RebelResist));
             Hit(ice, enemy, ice.Atk);
             Assert.True(enemy.HasBuff(BuffType.Repel));
-        }
-        finally { CloseBattle(); }
+        });
     }
 
     [Fact]
     public void FireBurnsTwiceThenGoesOut()
     {
-        OpenBattle(0);
-        try
+        InBattle(0, 6, (fire, enemy) =>
         {
-            var fire = TowerManager.Instance.CreateTower(Cell, 6);
-            var enemy = UnitManager.Instance.CreateEnemy(Cell, 7);
             int burn = fire.Atk;
             Hit(fire, enemy, fire.Atk);
             Assert.True(enemy.HasBuff(BuffType.Fire));
@@ -173,7 +170,6 @@ public class RuleTests : SceneTest
             hp = enemy.Hp;
             Frames(enemy, 100);
             Assert.Equal(hp, enemy.Hp);
-        }
-        finally { CloseBattle(); }
+        });
     }
 }
