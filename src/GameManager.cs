@@ -1,6 +1,6 @@
 /// <summary>
 /// Switches the game's logic steps. The main step loads the tables while the loading panel
-/// shows the progress, then opens the login screen.
+/// shows the progress, then opens the login screen and the pop word layer above it.
 /// </summary>
 public class GameManager : Singleton<GameManager>
 {
@@ -29,6 +29,7 @@ public class GameManager : Singleton<GameManager>
             Singleton<TimerManager>.Instance.Dispose(timer);
             LoadingUI.Instance.CloseUI();
             LoginUI.Instance.Open();
+            PopWordUI.Instance.Open();
         }, true);
     }
 }

@@ -90,7 +90,7 @@ public class JobTests
         string o = Play.RunIn(Play.Saved(0, 200), "wait 1", Go, "wait 1", "show " + Shop + "1", "show " + Shop + "2",
             "click " + Shop + "1", "show " + M + "TowerDes/Frame/name", cells, "wait 3", Tops, "click " + M + "towerGrids/75", Tops,
             "show " + B + "towerRoot", "show " + Shop + "1", "click " + Shop + "1", cells, "click " + M + "GridBK", "show " + M + "GridBK",
-            "wait 2", Tops, "click " + Shop + "13", "click " + Shop + "13", "show UIRoot/TipLayer");
+            "wait 2", Tops, "click " + Shop + "13", "show UIRoot/TipLayer");
         string[] item = Play.All(o, "show " + Shop + "1"), grid = Play.All(o, cells), tops = Play.All(o, Tops);
         Assert.Equal("50", Play.Label(item[0], "cost"));
         Assert.Equal("4", Play.Label(Of(o, "show " + Shop + "2"), "Label"));
@@ -172,14 +172,14 @@ public class JobTests
     {
         string tower = "click " + B + "towerRoot/tower_1_modelpkg(Clone)/body", panel = "show " + Info.TrimEnd('/'), des = "show " + M + "TowerDes/Frame";
         string o = Play.RunIn(Play.Saved(0, 100, new[] { 1, 75, 0 }), "wait 1", Go, "wait 1", tower, "wait 0.1", panel, des, "wait 2", Tops,
-            "click " + Info + "LevelUp", tower, "wait 0.1", panel, des, "click " + Info + "LevelUp", tower, "wait 0.1", "click " + Info + "LevelUp",
+            "click " + Info + "LevelUp", tower, "wait 0.1", panel, des, "click " + Info + "LevelUp",
             "show UIRoot/TipLayer", tower, "wait 0.1", "click " + Info + "Sell", "show UIRoot/TowerInfoUI/EntureSell/OK", "click UIRoot/TowerInfoUI/EntureSell/OK",
             Tops, "show " + B + "towerRoot", "wait 2", Tops);
         string[] p = Play.All(o, panel), d = Play.All(o, des), tops = Play.All(o, Tops);
         Assert.Equal(("55", "0", "8"), (Play.Label(p[0], "LevelUpCost"), Play.Label(d[0], "lv"), Play.Label(d[0], "atk")));
         Assert.Equal("第0波", Play.Label(tops[0], "Level"));
         Assert.Equal(("70", "1", "12"), (Play.Label(p[1], "LevelUpCost"), Play.Label(d[1], "lv"), Play.Label(d[1], "atk")));
-        Assert.Contains("金币不足", o);
+        Assert.Contains("金币不足", Of(o, "show UIRoot/TipLayer"));
         Assert.Equal("75", Play.Label(o, "Label"));
         Assert.Equal("120", Play.Label(tops[1], "Gold"));
         Assert.DoesNotContain("tower_1", Of(o, "show " + B + "towerRoot"));
@@ -226,7 +226,7 @@ public class JobTests
     public void RebirthIsRefusedBeforeWaveFiftyAndLaterGrantsTalentsAndEndsTheGame()
     {
         string open = "click " + M + "Buttons/ZhuanSheng", ok = "click UIRoot/ZhuanShengUI/Panel/OK", grid = "show UIRoot/ZhuanShengUI/Panel";
-        string o = Play.RunIn(Play.Saved(40, 100, new[] { 1, 75, 0 }), "wait 1", Go, "wait 3", open, "wait 0.1", grid, ok, ok,
+        string o = Play.RunIn(Play.Saved(40, 100, new[] { 1, 75, 0 }), "wait 1", Go, "wait 3", open, "wait 0.1", grid, ok,
             "show UIRoot/TipLayer", "click UIRoot/ZhuanShengUI/Panel/Cancel", "wait 0.1", "show UIRoot");
         Assert.Equal(14, Regex.Matches(o, @"^    \d+ \(.*talent_bg", RegexOptions.Multiline).Count);
         Assert.Equal(("[s]转生[/s]", "38"), (Play.Label(o, "Label"), Play.Label(o, "num")));
