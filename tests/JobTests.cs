@@ -16,12 +16,13 @@ public class JobTests
     public void StartOpensTheBattleAndAFirstRunGetsGoldHeroMaskAndGuide()
     {
         string dir = Play.NewData();
-        string o = Play.RunIn(dir, "wait 1", Go, "show UIRoot/ChangeDayEffectUI", "wait 1", "show " + M + "Mask", Tops,
-            "wait 3", "show " + M + "Mask", "show UIRoot/GuideUI/GUI_Board", Tops);
+        string o = Play.RunIn(dir, "wait 1", Go, "show UIRoot/ChangeDayEffectUI", "wait 1", "show " + M + "Mask",
+            "click " + M + "Buttons/PauseGame", Tops, "wait 3", "show " + M + "Mask", "show UIRoot/GuideUI/GUI_Board", Tops);
         Assert.Contains("Sprite", Of(o, "show UIRoot/ChangeDayEffectUI"));
         string[] mask = Play.All(o, "show " + M + "Mask"), tops = Play.All(o, Tops);
         Assert.StartsWith("Mask", mask[0]);
         Assert.StartsWith("error", mask[1]);
+        Assert.Contains("error: covered by Mask", o);
         Assert.Contains("选择你的防御塔", o);
         Assert.Equal(("100", "0", "第1波"), (Play.Label(tops[1], "Gold"), Play.Label(tops[1], "Gem"), Play.Label(tops[1], "Level")));
         Assert.Equal(new[] { 1, 14, 4, 0 }, Play.ReadSave(dir)[5..9]);
@@ -87,24 +88,31 @@ public class JobTests
     public void ShopItemPausesShowsItsCellsAndBuildsForGold()
     {
         string cells = "show " + M + "towerGrids";
-        string o = Play.RunIn(Play.Saved(0, 200), "wait 1", Go, "wait 1", "show " + Shop + "1", "show " + Shop + "2",
-            "click " + Shop + "1", "show " + M + "TowerDes/Frame/name", cells, "wait 3", Tops, "click " + M + "towerGrids/75", Tops,
-            "show " + B + "towerRoot", "show " + Shop + "1", "click " + Shop + "1", cells, "click " + M + "GridBK", "show " + M + "GridBK",
-            "wait 2", Tops, "click " + Shop + "13", "show UIRoot/TipLayer");
+        string o = Play.RunIn(Play.Saved(0, 130, gems: 12), "wait 1", Go, "wait 1", "show " + Shop + "1", "show " + Shop + "5",
+            "click " + Shop + "5", cells, Tops, "click " + Shop + "1", "show " + M + "TowerDes/Frame/name", cells, "wait 3", Tops,
+            "click " + M + "towerGrids/75", Tops, "show " + B + "towerRoot", "show " + Shop + "1", "click " + Shop + "1", cells,
+            "click " + M + "GridBK", "show " + M + "GridBK", "wait 2", Tops, "click " + Shop + "4", "show UIRoot/TipLayer");
         string[] item = Play.All(o, "show " + Shop + "1"), grid = Play.All(o, cells), tops = Play.All(o, Tops);
         Assert.Equal("50", Play.Label(item[0], "cost"));
-        Assert.Equal("4", Play.Label(Of(o, "show " + Shop + "2"), "Label"));
+        Assert.Equal("20", Play.Label(Of(o, "show " + Shop + "5"), "Label"));
+        Assert.Contains("error: covered by lock", Of(o, "click " + Shop + "5"));
+        Assert.Equal(("towerGrids (0,0,0)", "130"), (grid[0], Play.Label(tops[0], "Gold")));
         Assert.Equal("伏击者", Play.Label(o, "name"));
-        Assert.Contains("\n  75 (", grid[0]);
-        Assert.DoesNotContain("\n  81 (", grid[0]);
-        Assert.Equal("第0波", Play.Label(tops[0], "Level"));
-        Assert.Equal("150", Play.Label(tops[1], "Gold"));
+        Assert.Contains("\n  75 (", grid[1]);
+        Assert.DoesNotContain("\n  81 (", grid[1]);
+        Assert.Equal("第0波", Play.Label(tops[1], "Level"));
+        Assert.Equal("80", Play.Label(tops[2], "Gold"));
         Assert.Contains("tower_1_modelpkg(Clone) (-134,-370,0)", o);
         Assert.Equal("60", Play.Label(item[1], "cost"));
-        Assert.DoesNotContain("\n  75 (", grid[1]);
+        Assert.DoesNotContain("\n  75 (", grid[2]);
         Assert.StartsWith("error", Of(o, "show " + M + "GridBK"));
-        Assert.Equal("第1波", Play.Label(tops[2], "Level"));
+        Assert.Equal("第1波", Play.Label(tops[3], "Level"));
         Assert.Contains("金币不足", Of(o, "show UIRoot/TipLayer"));
+
+        o = Play.RunIn(Play.Saved(0, 130, gems: 20), "wait 1", Go, "wait 1", "click " + Shop + "5", "click " + M + "towerGrids/17", Tops,
+            "show " + B + "towerRoot");
+        Assert.Contains("tower_5_modelpkg(Clone) (-314,274,0)", o);
+        Assert.Equal("10", Play.Label(o, "Gold"));
     }
 
     [Fact]

@@ -12,7 +12,7 @@ public class PlayRuleTests
     {
         string wall = "click " + Shop + "3", cost = "show " + Shop + "3/cost", body = "click " + B + "towerRoot/tower_3_modelpkg(Clone)/body",
             up = "show " + Info + "LevelUpCost";
-        string o = Play.RunIn(Play.Saved(0, 1000), "wait 1", Go, "wait 1", wall, "click " + M + "towerGrids/73", wall, "click " + M + "towerGrids/74",
+        string o = Play.RunIn(Play.Saved(0, 1000, gems: 8), "wait 1", Go, "wait 1", wall, "click " + M + "towerGrids/73", wall, "click " + M + "towerGrids/74",
             wall, "click " + M + "towerGrids/75", cost, Tops, body, "wait 0.1", up, "click " + Info + "LevelUp", body, "wait 0.1", up,
             "click " + Info + "LevelUp", body, "wait 0.1", up, "click " + Info + "Sell", "show UIRoot/TowerInfoUI/EntureSell/OK",
             "click UIRoot/TowerInfoUI/EntureSell/OK", Tops, cost);
@@ -27,7 +27,7 @@ public class PlayRuleTests
     public void EachTowerIsOfferedOnlyTheFreeCellsOfItsBuildType()
     {
         string cells = "show " + M + "towerGrids", back = "click " + M + "GridBK";
-        string o = Play.RunIn(Play.Saved(0, 1000, new[] { 1, 75, 0 }), "wait 1", Go, "wait 1", "click " + Shop + "1", cells, back,
+        string o = Play.RunIn(Play.Saved(0, 1000, new[] { 1, 75, 0 }, gems: 20), "wait 1", Go, "wait 1", "click " + Shop + "1", cells, back,
             "click " + Shop + "2", cells, back, "click " + Shop + "5", cells, back);
         string[] shown = Play.All(o, cells);
         for (int row = 0; row < 3; row++)

@@ -1,5 +1,6 @@
 // Stands in for the engine's player: makes AppMain with GameStartLogic and runs frames driven by commands on standard input.
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -37,7 +38,9 @@ static class Program
                         if (go == null) break;
                         var l = go.GetComponent<UIEventListener>();
                         var b = go.GetComponent<UIButton>();
-                        if (l == null || l.onClick == null) Console.WriteLine("error: no click on " + arg);
+                        var cover = Cover(go);
+                        if (cover != null) Console.WriteLine("error: covered by " + cover.name);
+                        else if (l == null || l.onClick == null) Console.WriteLine("error: no click on " + arg);
                         else if (b != null && !b.isEnabled) Console.WriteLine("error: button disabled: " + arg);
                         else { l.onClick(go); EngineHost.Step(); }
                         break;
@@ -69,6 +72,18 @@ static class Program
         else return t.gameObject;
         return null;
     }
+
+    // The topmost active BoxCollider drawn after GO, on neither it nor an ancestor, whose box holds GO's position:
+    // on the engine's UI a touch goes to that object instead.
+    static GameObject Cover(GameObject go)
+    {
+        var all = EngineHost.Roots.Where(r => r.activeSelf).SelectMany(r => Walk(r.transform)).ToList();
+        Vector3 p = go.transform.position;
+        return all.Skip(all.IndexOf(go.transform) + 1).Where(t => !go.transform.IsChildOf(t)).Select(t => t.GetComponent<BoxCollider>())
+            .LastOrDefault(c => c != null && Math.Abs(p.x - c.transform.position.x) * 2 < c.size.x && Math.Abs(p.y - c.transform.position.y) * 2 < c.size.y)?.gameObject;
+    }
+
+    static IEnumerable<Transform> Walk(Transform t) => new[] { t }.Concat(t.Cast<Transform>().Where(k => k.gameObject.activeSelf).SelectMany(Walk));
 
     // One line an active object: indent, name, local position, then what its components show.
     static void Show(Transform t, int depth)
