@@ -93,14 +93,19 @@ static class Program
         if (t.localRotation != Quaternion.identity) b.Append(" rot=").Append(V(t.localEulerAngles));
         foreach (var c in t.GetComponents<Component>())
         {
-            if (c is UILabel l) b.Append(" text=\"").Append(Esc(l.text)).Append('"');
-            else if (c is UISprite s) b.Append(" sprite=").Append(s.spriteName);
-            else if (c is UITexture x) b.Append(" texture=").Append(x.mainTexture != null ? x.mainTexture.name : "-");
+            if (c is UILabel l)
+            {
+                b.Append(" text=\"").Append(Esc(l.text)).Append('"');
+                if (l.color.r < 1 || l.color.g < 1 || l.color.b < 1) b.Append(" color=").Append(F(l.color.r)).Append(',').Append(F(l.color.g)).Append(',').Append(F(l.color.b));
+            }
+            else if (c is UISprite s) b.Append(" sprite=").Append(s.spriteName).Append(s.fillAmount < 1 ? " fill=" + F(s.fillAmount) : "");
+            else if (c is UITexture x) b.Append(" texture=").Append(x.mainTexture != null ? x.mainTexture.name : "-").Append(x.fillAmount < 1 ? " fill=" + F(x.fillAmount) : "");
             else if (c is UISlider sl) b.Append(" value=").Append(F(sl.value));
             else if (c is UIInput a) b.Append(" input=\"").Append(Esc(a.value)).Append('"');
             else if (c is AudioSource au) b.Append(" audio=[").Append(au.played.Count > 20 ? "+" + (au.played.Count - 20) + "," : "").Append(string.Join(",", au.played.TakeLast(20))).Append(au.mute ? "] mute" : "]").Append(au.isPlaying ? " playing" : "");
             else if (c is Animator an) b.Append(" anim=").Append(an.state);
-            if (c is UIWidget w) { if (w.alpha < 1) b.Append(" alpha=").Append(F(w.alpha)); if (!w.enabled) b.Append(" off"); }
+            if (c is UIRect r && r.alpha < 1) b.Append(" alpha=").Append(F(r.alpha));
+            if (c is UIWidget w && !w.enabled) b.Append(" off");
             if (c is UIButton bt && !bt.isEnabled) b.Append(" disabled");
         }
         Console.WriteLine(b);
