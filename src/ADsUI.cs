@@ -27,8 +27,8 @@ public class ADsUI : UILogicBase
     //1.金币2.钻石
     public void Open(int index = 1)
     {
-        PanelManager.Instance.CreatePanel(EUILogicType.ADsUI);
         typeIndex = index;
+        PanelManager.Instance.CreatePanel(EUILogicType.ADsUI);
     }
 
     public override void Awake(UIMonoBehaviourBase uibase)

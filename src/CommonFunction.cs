@@ -44,8 +44,8 @@ public static class CommonFunction
     }
     public static Vector3 GetTargetPos()
     {
-       // Lifts the target above the finger by a fixed share of the screen height.
-       return (GetMousePos() + Vector3.up * 0.059970014f * (float)Screen.height);
+       // Lifts the target above the finger by a fixed share of the 1334 layout height.
+       return (GetMousePos() + Vector3.up * 0.059970014f * 1334f);
     }
 
     public static void ResetTwenner(UITweener t)

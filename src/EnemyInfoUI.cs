@@ -26,9 +26,9 @@ public class EnemyInfoUI : UILogicBase
 	/// </summary>
 	public void Open(int id, string spriteName)
 	{
-		PanelManager.Instance.CreatePanel(EUILogicType.EnemyInfoUI);
 		this.spriteName = spriteName;
 		this.enemyId = id;
+		PanelManager.Instance.CreatePanel(EUILogicType.EnemyInfoUI);
 
 	}
 

@@ -111,7 +111,7 @@ public class GuideUI : UILogicBase
 	{
 		if (!Input.GetMouseButton(0))
 			return;
-		timer += Time.fixedDeltaTime;
+		timer += Time.unscaledDeltaTime;
 		// Time builds up only while the button is held. At 0.5 it finishes step 2 as if its button
 		// had been clicked.
 		if (timer >= 0.5f)

@@ -194,13 +194,13 @@ public class HUDText : MonoBehaviour {
             ent.offset = offsetCurve.Evaluate(myTime);
             ent.label.alpha = alphaCurve.Evaluate(myTime);
             if (ent.Crit) {
-                float s = scaleCurve.Evaluate(time - ent.time);
+                float s = critScaleCurve.Evaluate(time - ent.time);
                 // Scale is never allowed below 0.001.
                 if (s < 0.0010f) s = 0.001f;
                 ent.label.cachedTransform.localScale = new Vector3(s, s, s);
             }
             else {
-                float s = critScaleCurve.Evaluate(time - ent.time);
+                float s = scaleCurve.Evaluate(time - ent.time);
                 if (s < 0.0010f) s = 0.001f;
                 ent.label.cachedTransform.localScale = new Vector3(s, s, s);
             }
@@ -222,8 +222,8 @@ public class HUDText : MonoBehaviour {
             HUDEntry ent = mList[--i];
             y = Mathf.Max(y, ent.offset);
             ent.label.cachedTransform.localPosition = new Vector3(ent.offsetx, y, 0f);
-            // At scale 1 this adds 1 to the stack height, and at 0.001 it adds nothing.
-            y += Mathf.Round(ent.label.cachedTransform.localScale.y);
+            // At scale 1 this adds the label's font size to the stack height, and at 0.001 nothing.
+            y += Mathf.Round(ent.label.cachedTransform.localScale.y * ent.label.fontSize);
         }
     }
 }

@@ -75,9 +75,9 @@ public class LevelStartUI : UILogicBase
 		int dilte = CommonFunction.GetCurrectYuShu(level, 100);
 		// Flag x across the 542-unit track. For example, dilte 30 gives -271 + 542 * 0.3 = -108.4.
 		float x = startX + (endX - startX) * (dilte / 100f);
-		// Range of the hundred-wave block. Wave 130 gives 101 to 200, and so does wave 100.
-		int lvStart = (level / 100) * 100 + 1;
-		int lvEnd = (level / 100 + 1) * 100;
+		// Range of the hundred-wave block. Wave 130 gives 101 to 200, and wave 100 gives 1 to 100.
+		int lvStart = ((level - 1) / 100) * 100 + 1;
+		int lvEnd = ((level - 1) / 100 + 1) * 100;
 		// Ended by EndOneTimeScale in the 4-second callback.
 		GameContraller.Instance.StartOneTimeScale();
 		var ta = transform.GetComponent<TweenAlpha>();

@@ -34,6 +34,7 @@ public class RollingStoneTower : LurkerTower
 
     protected override void OnInitFinish()
     {
+        base.OnInitFinish();
         // Towers at x >= 0 roll left and are mirrored with scale (-1, 1, 1). Towers left of centre
         // roll right unmirrored.
         dir = Model.transform.localPosition.x >= 0 ? Vector3.left : Vector3.right;

@@ -27,9 +27,9 @@ public class TowerInfoUI : UILogicBase
     //打开一个防御塔的升级界面
     public void Open(TowerBase tower)
     {
+        currentTower = tower;
         PanelManager.Instance.CreatePanel(EUILogicType.TowerInfoUI);
         MainUI.Instance.OpenTowerDes(tower);
-        currentTower = tower;
     }
 
     public override void Awake(UIMonoBehaviourBase uibase)

@@ -37,7 +37,7 @@ public class UIShakeMono : MonoBehaviour {
 	void Update ()
 	{	
 		
-		transform.localPosition = startPos  +  new Vector3(shakex , shakey , 0);
+		transform.localPosition = startPos  +  new Vector3(Random.Range(-shakex, shakex) , Random.Range(-shakey, shakey) , 0);
 		
 		ShakeTime -= Time.deltaTime;
 		if (ShakeTime <= 0)

@@ -47,6 +47,15 @@ public class ComponentTests : SceneTest
         Assert.Equal(hud.CritFontSize, crit.label.fontSize);
         hud.enabled = false;
         Assert.Null(hud.Add(1, 0, HeadTextColorType.DecHp));
+
+        // Crits grow by their own curve, and labels shown together stack a line apart.
+        hud.enabled = true;
+        hud.critScaleCurve = new AnimationCurve(new Keyframe(0, 2), new Keyframe(0.25f, 2));
+        var normal = hud.Add(1, 0, HeadTextColorType.DecHp);
+        EngineHost.Run(0.3f);
+        Assert.Equal(2f, crit.label.transform.localScale.y);
+        Assert.Equal(1f, normal.label.transform.localScale.y);
+        Assert.True(Mathf.Abs(normal.label.transform.localPosition.y - crit.label.transform.localPosition.y) >= hud.NormalFontSize);
     }
 
     static UILabelTimeUpDownCount Counter(out UILabel label)
@@ -106,12 +115,20 @@ public class ComponentTests : SceneTest
     }
 
     [Fact]
-    public void ShakeOffsetsThenRestsWhereItWas()
+    public void ShakeVibratesThenRestsWhereItWas()
     {
         var shake = Shaken();
         shake.StartShake(0.1f);
-        EngineHost.Step();
-        Assert.Equal(new Vector3(14, 24, 0), shake.transform.localPosition);
+        var seen = new HashSet<Vector3>();
+        for (int i = 0; i < 3; i++)
+        {
+            EngineHost.Step();
+            Vector3 offset = shake.transform.localPosition - new Vector3(10, 20, 0);
+            Assert.InRange(offset.x, -4f, 4f);
+            Assert.InRange(offset.y, -4f, 4f);
+            seen.Add(offset);
+        }
+        Assert.Equal(3, seen.Count);
         EngineHost.Run(0.2f);
         Assert.Equal(new Vector3(10, 20, 0), shake.transform.localPosition);
         Assert.False(shake.enabled);

@@ -192,6 +192,9 @@ public class JobTests
         Assert.Equal("120", Play.Label(tops[1], "Gold"));
         Assert.DoesNotContain("tower_1", Of(o, "show " + B + "towerRoot"));
         Assert.Equal("第1波", Play.Label(tops[2], "Level"));
+
+        o = Play.RunIn(Play.Saved(0, 100, new[] { 11, 62, 0 }), "wait 1", Go, "wait 1", "click " + B + "towerRoot/tower_11_modelpkg(Clone)/body", "wait 0.1", panel);
+        Assert.Equal("400", Play.Label(o, "LevelUpCost"));
     }
 
     [Fact]
