@@ -35,20 +35,20 @@ public class GamePauseUI : UILogicBase
 	void InitUI()
 	{
 		Transform trInfo = transform.Find("Info");
-		GameObject btnClose = trInfo.Find("Close").gameObject;
-		mono.AddClick(btnClose, Close);
+		GameObject btnGo = trInfo.Find("Close").gameObject;
+		mono.AddClick(btnGo, Close);
 
-		btnClose = trInfo.Find("ReGame").gameObject;
-		mono.AddClick(btnClose, OnClickReGame);
+		btnGo = trInfo.Find("ReGame").gameObject;
+		mono.AddClick(btnGo, OnClickReGame);
 
-		btnClose = trInfo.Find("Main").gameObject;
-		mono.AddClick(btnClose, BackToMain);
+		btnGo = trInfo.Find("Main").gameObject;
+		mono.AddClick(btnGo, BackToMain);
 
-		btnClose = trInfo.Find("Music").gameObject;
-		mono.AddClick(btnClose, musicSet);
+		btnGo = trInfo.Find("Music").gameObject;
+		mono.AddClick(btnGo, musicSet);
 
-		btnClose = trInfo.Find("Sound").gameObject;
-		mono.AddClick(btnClose, soundSet);
+		btnGo = trInfo.Find("Sound").gameObject;
+		mono.AddClick(btnGo, soundSet);
 
 		// On first run both settings default to "1" (on). Only the Music key is checked, so Sound
 		// is assumed to exist whenever Music does.

@@ -32,10 +32,9 @@ public class HeroTower : TowerBase
 
     private void UpdateHero()
     {
-        // This reads the pointer's y, despite the name.
-        float mousex = CommonFunction.GetMousePos().y;
+        float mouseY = CommonFunction.GetMousePos().y;
         // Below this y the target is hidden and the hold timer is left unchanged.
-        if (mousex < GetInvalid())
+        if (mouseY < GetInvalid())
         {
             MainUI.Instance.CloseTarget();
             return;

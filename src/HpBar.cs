@@ -140,9 +140,9 @@ public class HpBar
 
         var hpSprite = model.transform.Find("content").gameObject;
         var hpEffect = model.transform.Find("Eff").gameObject;
-        var hpsss = hpSprite.GetComponent<UISprite>();
+        var hpContent = hpSprite.GetComponent<UISprite>();
         hpEffect.GetComponent<UITexture>().fillAmount = rate;
-        hpsss.fillAmount = rate;
+        hpContent.fillAmount = rate;
         var tween = hpEffect.GetComponent<TweenAlpha>();
         tween.ResetToBeginning();
         tween.PlayForward();

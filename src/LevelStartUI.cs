@@ -72,9 +72,10 @@ public class LevelStartUI : UILogicBase
 		float startX = -271f;
 		float endX = 271f;
 		int level = LevelManager.Instance.Level;
-		int dilte = CommonFunction.GetCurrectYuShu(level, 100);
-		// Flag x across the 542-unit track. For example, dilte 30 gives -271 + 542 * 0.3 = -108.4.
-		float x = startX + (endX - startX) * (dilte / 100f);
+		int levelInBlock = CommonFunction.GetCurrectYuShu(level, 100);
+		// Flag x across the 542-unit track. For example, levelInBlock 30 gives
+		// -271 + 542 * 0.3 = -108.4.
+		float x = startX + (endX - startX) * (levelInBlock / 100f);
 		// Range of the hundred-wave block. Wave 130 gives 101 to 200, and wave 100 gives 1 to 100.
 		int lvStart = ((level - 1) / 100) * 100 + 1;
 		int lvEnd = ((level - 1) / 100 + 1) * 100;

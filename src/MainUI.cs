@@ -256,14 +256,14 @@ public class MainUI : UILogicBase
 
     public void UpdateGoldAndGem()
     {
-        UILabel tmp = transform.Find("TopTips/Gold").GetComponent<UILabel>();
-        tmp.text = PlayerData.Instance.GetgoldNum().ToString();
+        UILabel goldLabel = transform.Find("TopTips/Gold").GetComponent<UILabel>();
+        goldLabel.text = PlayerData.Instance.GetgoldNum().ToString();
 
-        UILabel tmp2 = transform.Find("TopTips/Gem").GetComponent<UILabel>();
-        tmp2.text = PlayerData.Instance.GetGemNum().ToString();
+        UILabel gemLabel = transform.Find("TopTips/Gem").GetComponent<UILabel>();
+        gemLabel.text = PlayerData.Instance.GetGemNum().ToString();
 
-        UILabel tmp3 = transform.Find("TopTips/Level").GetComponent<UILabel>();
-        tmp3.text = "第" + LevelManager.Instance.Level.ToString() + "波";
+        UILabel levelLabel = transform.Find("TopTips/Level").GetComponent<UILabel>();
+        levelLabel.text = "第" + LevelManager.Instance.Level.ToString() + "波";
 
     }
 
@@ -505,10 +505,10 @@ public class MainUI : UILogicBase
     {
         TowerBuildType buildType = TowerBuildType.Max;
 
-        int tmp = id % 8;
-        int tmp2 = (id - 1) / 8;
+        int colRemainder = id % 8;
+        int rowIndex = (id - 1) / 8;
         int tmp3 = 3;
-        switch (tmp2 % tmp3)
+        switch (rowIndex % tmp3)
         {
             case 1:
                 buildType = TowerBuildType.Bottom;
@@ -517,7 +517,7 @@ public class MainUI : UILogicBase
                 buildType = TowerBuildType.Top;
                 break;
             case 0:
-                if (tmp == 0 || tmp == 1)
+                if (colRemainder == 0 || colRemainder == 1)
                 {
                     buildType = TowerBuildType.MidEdge;
                 }

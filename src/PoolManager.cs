@@ -20,7 +20,7 @@ public class PoolManager
     public static readonly PoolManager Instance = new PoolManager();
 
     // key:预制体名（资源路径），value:存储这个对象的稀疏对象
-    Dictionary<string, List<GameObject>> BulletPoolDic = new Dictionary<string, List<GameObject>>();
+    Dictionary<string, List<GameObject>> poolDic = new Dictionary<string, List<GameObject>>();
 
     public GameObject Get(string name)
     {
@@ -28,10 +28,10 @@ public class PoolManager
         // suffix makes the lookup key match.
         name = name + "(Clone)";
         GameObject ret = null;
-        if (BulletPoolDic.ContainsKey(name) && BulletPoolDic[name].Count > 0)
+        if (poolDic.ContainsKey(name) && poolDic[name].Count > 0)
         {
-            ret = BulletPoolDic[name][0];
-            BulletPoolDic[name].Remove(ret);
+            ret = poolDic[name][0];
+            poolDic[name].Remove(ret);
             // A pooled object destroyed elsewhere compares equal to null. It is dropped from the
             // list and null is returned, so the caller creates a new one.
             if (ret == null)
@@ -59,13 +59,13 @@ public class PoolManager
         go.transform.parent = parent.transform;
  
         string name = go.name;
-        if (BulletPoolDic.ContainsKey(name))
+        if (poolDic.ContainsKey(name))
         {
-            BulletPoolDic[name].Add(go);
+            poolDic[name].Add(go);
         }
         else // 先创建对象，将对象回收然后进行使用， 先回收在使用
         {
-            BulletPoolDic.Add(name, new List<GameObject>() { go });
+            poolDic.Add(name, new List<GameObject>() { go });
         }
         go.SetActive(false);
     }

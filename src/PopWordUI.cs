@@ -102,9 +102,9 @@ public class PopWordUI : UILogicBase
         ta.ResetToBeginning();
         ta.PlayForward();
 
-        UILabel label1 = obj.GetComponent<UILabel>();
-        label1.text = info;
-        label1.color = color;
+        UILabel label = obj.GetComponent<UILabel>();
+        label.text = info;
+        label.color = color;
 
         // Copies are removed after 4 seconds whether or not the tweens have finished.
         GameObject.Destroy(obj, 4f);

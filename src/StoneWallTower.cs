@@ -75,9 +75,9 @@ public class StoneWallTower : TowerBase, IHpBarMaster, IAttacker
         float maxDis = 50f;
         // An enemy is in range within 50 units horizontally and VerticalCollisionCheck vertically.
         // A target move type of MoveType.Max accepts any enemy.
-        bool pd1 = Mathf.Abs(posX) <= maxDis && Mathf.Abs(posY) <= BattleFunction.VerticalCollisionCheck;
-        bool pd2 = (GetTargetMoveType() == MoveType.Max || GetTargetMoveType() == e.MoveType);
-        return pd1 && pd2;
+        bool posOk = Mathf.Abs(posX) <= maxDis && Mathf.Abs(posY) <= BattleFunction.VerticalCollisionCheck;
+        bool moveTypeOk = (GetTargetMoveType() == MoveType.Max || GetTargetMoveType() == e.MoveType);
+        return posOk && moveTypeOk;
     }
 
     private void Attack()

@@ -297,7 +297,7 @@ public class TowerBase : InstantiateObjBase
         SetGridId(gridId);
         // Adds a random offset between 0 and MaxCD to CD so that loaded towers don't all fire on
         // the same frame.
-        float everyTower = UnityEngine.Random.Range(0f, MaxCD);//随机值不在待机时发
-        CD += everyTower;
+        float cdOffset = UnityEngine.Random.Range(0f, MaxCD);//随机值不在待机时发
+        CD += cdOffset;
     }
 }

@@ -36,8 +36,8 @@ public class TrackBullet : BulletBase
         var dis = Vector3.Distance(selfPos, targetPos);
         // Moves Speed*dt toward the target, e.g. speed 400, dt 0.02 and distance 80 give a
         // fraction of 0.1; a zero distance divides by zero.
-        var harf = Speed * BattleFunction.DeltaTime / dis;
-        var newPos = (1 - harf) * selfPos + harf * targetPos;
+        var fraction = Speed * BattleFunction.DeltaTime / dis;
+        var newPos = (1 - fraction) * selfPos + fraction * targetPos;
         Model.transform.localPosition = newPos;
         lastTargetPos = targetPos;
     }

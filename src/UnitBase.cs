@@ -52,10 +52,10 @@ public class UnitBase :InstantiateObjBase,IHpBarMaster
         get
         {
             int scale = isBoos ? 10 : 1;
-            int num = LevelManager.Instance.GetLevelPowerFactor();
+            int powerFactor = LevelManager.Instance.GetLevelPowerFactor();
             // Example with power factor 2 and Maxhp 100: a normal unit gets 3×100 + 2×300 = 900, a
             // boss gets 300 + 6000 = 6300.
-            return (num + 1) * (config.Maxhp) + num * 300 * scale;
+            return (powerFactor + 1) * (config.Maxhp) + powerFactor * 300 * scale;
         }
     }
 
@@ -150,9 +150,9 @@ public class UnitBase :InstantiateObjBase,IHpBarMaster
         get
         {
             float size = 0f;        
-            float son = 50f;
+            float baseSize = 50f;
             // Example: config.Scale 1000 with Id 10 gives 50 × 1 × 1 = 50.
-            size = son * config.Scale / 1000f * Scale;
+            size = baseSize * config.Scale / 1000f * Scale;
             return size;
         }
     }
@@ -449,10 +449,10 @@ public class UnitBase :InstantiateObjBase,IHpBarMaster
 
         // After 1.5 s the slot is freed and the object is returned to the pool. Its parent is the
         // effect root, so Recycle accepts it.
-        Singleton<TimerManager>.Instance.Schedule(1.5f, (time) =>
+        Singleton<TimerManager>.Instance.Schedule(1.5f, (timer) =>
         {
             damageEffCount--;
-            Singleton<TimerManager>.Instance.Dispose(time);
+            Singleton<TimerManager>.Instance.Dispose(timer);
             if(obj != null)
             {
                 //回收

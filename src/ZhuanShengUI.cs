@@ -55,13 +55,13 @@ public class ZhuanShengUI : UILogicBase {
         //获得重生奖励
         List<TowerBase> lTower = TowerManager.Instance.TowerList;
         // The shown reward is the sum of every tower's sell reward. With no towers it shows 0.
-        int n = 0;
+        int reward = 0;
         lTower.ForEach((t) => {
-            n += t.GetSellReward();
+            reward += t.GetSellReward();
         });
 
         transform.Find("Panel/OK/num").GetComponent<UILabel>().text =
-            n.ToString(); 
+            reward.ToString(); 
 
         go = transform.Find("Panel/OK").gameObject;
         mono.AddClick(go, OnClickChongSheng);
