@@ -17,7 +17,7 @@ public static class CommonFunction
                 return;
             }
             GameObject effectModel = Singleton<ResourceManager>.Instance.GetResource(nameStr) as GameObject;
-            var effect = MonoBehaviour.Instantiate(effectModel) as GameObject;
+            var effect = MonoBehaviour.Instantiate(effectModel);
             effect.name = nameStr;
             effect.transform.parent = go.transform;
             effect.transform.localScale = Vector3.one;
@@ -38,9 +38,9 @@ public static class CommonFunction
     {
         // Shifts the mouse so the screen centre becomes the origin, then scales to a 750 by 1334
         // layout; on a 1500 pixel wide screen, x 1500 maps to 375.
-        var mousePos = Input.mousePosition+Vector3.left * (float)Screen.width / 2f+Vector3.down * (float)Screen.height / 2f;
+        var mousePos = Input.mousePosition+Vector3.left * Screen.width / 2f+Vector3.down * Screen.height / 2f;
 
-        return new Vector3(mousePos.x / (float)Screen.width*750f, mousePos.y / (float)Screen.height *1334f,0f);
+        return new Vector3(mousePos.x / Screen.width*750f, mousePos.y / Screen.height *1334f,0f);
     }
     public static Vector3 GetTargetPos()
     {

@@ -21,7 +21,7 @@ public abstract class InstantiateObjBase
 			Singleton<ResourceManager>.Instance.CreateResource(poolName, (id, o) =>
 			{
 				var model = (GameObject) Singleton<ResourceManager>.Instance.GetResource(poolName);
-				var newGo = (GameObject) UnityEngine.Object.Instantiate(model);
+				var newGo = UnityEngine.Object.Instantiate(model);
 				InitModel(newGo, pos);
 			});
 		}
@@ -71,7 +71,7 @@ public class HpBar
 			Singleton<ResourceManager>.Instance.CreateResource(modelName, (res, para) =>
 			{
 				var asset = (GameObject) Singleton<ResourceManager>.Instance.GetResource(modelName);
-				var newGo = (GameObject) UnityEngine.Object.Instantiate(asset);
+				var newGo = UnityEngine.Object.Instantiate(asset);
 				InitHpBar(newGo);
 			});
 	}

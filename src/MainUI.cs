@@ -186,7 +186,7 @@ public class MainUI : UILogicBase
         // the id that the cost, lock and click handlers parse back.
         for (int i = 1; i < num; i++)
         {
-            GameObject obj = GameObject.Instantiate(gridTemplate) as GameObject;
+            GameObject obj = GameObject.Instantiate(gridTemplate);
             obj.name = i.ToString();
             obj.transform.parent = fatherTf;
             obj.transform.localScale = Vector3.one;
@@ -309,7 +309,7 @@ public class MainUI : UILogicBase
         {
             for (int j = 1; j <= col; j++)
             {
-                GameObject obj = GameObject.Instantiate(gridTemplate) as GameObject;
+                GameObject obj = GameObject.Instantiate(gridTemplate);
                 obj.transform.parent = fatherTf;
                 obj.transform.localScale = Vector3.one;
                 obj.transform.rotation = Quaternion.identity;

@@ -56,7 +56,7 @@ public class PanelManager
         GameObject go = null;
         Singleton<ResourceManager>.Instance.CreateResource(name, (int resId, object param) =>
         {
-            go = (GameObject)UnityEngine.Object.Instantiate((GameObject)param);
+            go = UnityEngine.Object.Instantiate((GameObject)param);
         });
         if (go == null)
         {

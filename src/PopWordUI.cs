@@ -77,7 +77,7 @@ public class PopWordUI : UILogicBase
             return;
         }
         // Each message gets its own copy of the hidden template so several can float at once.
-        GameObject obj = GameObject.Instantiate(itemObj) as GameObject;
+        GameObject obj = GameObject.Instantiate(itemObj);
         obj.transform.parent = this.transform;
         obj.transform.localPosition = Vector3.zero;
         obj.transform.localScale = Vector3.one;

@@ -242,7 +242,7 @@ public class UnitBase :InstantiateObjBase,IHpBarMaster
         //死亡状態
         isDeath = false;
         //移動タイプ
-        MoveType = (MoveType)(config.Isfly == 1 ? 2 : 1);
+        MoveType = config.Isfly == 1 ? MoveType.fly : MoveType.wolk;
         //buff集合
         buffList = new List<BuffBase>();
     }
