@@ -14,8 +14,8 @@ public class AirDefenseBullet : BulletBase
         float randAngle = Random.Range(0f, 90f);
         float dis = 45;
         float targetAngle = randAngle + dis;
-        float x = Mathf.Cos(targetAngle / 180 * 3.1415927f);
-        float y = Mathf.Sin(targetAngle / 180 * 3.1415927f);
+        float x = Mathf.Cos(targetAngle / 180 * Mathf.PI);
+        float y = Mathf.Sin(targetAngle / 180 * Mathf.PI);
         Dir = new Vector3(x, y, 0);
         // Subtracting 90 turns the sprite so its up axis points along the flight direction.
         angle = targetAngle - 90;

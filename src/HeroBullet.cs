@@ -8,7 +8,7 @@ public class HeroBullet : BulletBase
     {
         base.Move();
         // Atan only covers half a turn, so 180 degrees is added when Dir.x is negative.
-        float angle = Mathf.Atan(Dir.y / Dir.x)*180/3.1415927f;
+        float angle = Mathf.Atan(Dir.y / Dir.x)*180/Mathf.PI;
         Model.transform.localRotation = Dir.x >= 0 ? Quaternion.Euler(0, 0, angle) : Quaternion.Euler(0, 0, angle + 180);
     }
 }

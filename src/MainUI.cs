@@ -505,10 +505,9 @@ public class MainUI : UILogicBase
     {
         TowerBuildType buildType = TowerBuildType.Max;
 
-        int colRemainder = id % 8;
-        int rowIndex = (id - 1) / 8;
-        int tmp3 = 3;
-        switch (rowIndex % tmp3)
+        int colRemainder = id % col;
+        int rowIndex = (id - 1) / col;
+        switch (rowIndex % 3)
         {
             case 1:
                 buildType = TowerBuildType.Bottom;

@@ -86,8 +86,7 @@ public class PlayerData
 	}
 	private void SaveLevel(BinaryWriter w)
 	{
-		var Index = LevelManager.Instance.Level;
-		w.Write(Index);
+		w.Write(LevelManager.Instance.Level);
 	}
 	private void SaveProperty(BinaryWriter w)
 	{
@@ -181,7 +180,7 @@ public class PlayerData
     {
         var Level = LevelManager.Instance.Level;
         // One talent at level 50 plus one per 20 more levels: level 90 gives 3.
-        var dropNum = 1 + (Level - 50) / 20;
+        var dropNum = 1 + (Level - zhuanShengLevelLimit) / 20;
         for (var i = 0; i < dropNum; i++) AddTalent();
         TowerManager.Instance.SellAllTower();
         LevelManager.Instance.Level = 0;
@@ -200,8 +199,7 @@ public class PlayerData
 			if (value < min) min = value;
 		}
 		// -1 means all talents are equal, so any talent may be raised.
-		var retValue = max == min ? -1 : max;
-		return retValue;
+		return max == min ? -1 : max;
     }
 
 	private void AddTalent()

@@ -41,8 +41,7 @@ public class TowerManager
 
     public TowerBase CreateHero(Vector3 pos)
     {
-        TowerBase tower = CreateTower(pos, heroTowerId);
-        return tower;
+        return CreateTower(pos, heroTowerId);
     }
 
     public HeroTower GetHeroTower()

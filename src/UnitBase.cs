@@ -149,11 +149,9 @@ public class UnitBase :InstantiateObjBase,IHpBarMaster
     {
         get
         {
-            float size = 0f;        
             float baseSize = 50f;
             // Example: config.Scale 1000 with Id 10 gives 50 × 1 × 1 = 50.
-            size = baseSize * config.Scale / 1000f * Scale;
-            return size;
+            return baseSize * config.Scale / 1000f * Scale;
         }
     }
 
